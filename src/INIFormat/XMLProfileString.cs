@@ -96,7 +96,7 @@ namespace INIFormat
                 {
                     // Wenn nötig ein Verzeichnis anlegen.
                     string v = Path.GetDirectoryName(datei);
-                    if (!Directory.Exists(v))
+                    if (v != "" && !Directory.Exists(v))
                     {
                         Directory.CreateDirectory(v);
                     }
@@ -113,8 +113,8 @@ namespace INIFormat
                     XmlDocument doc = new XmlDocument();
                     try
                     {
-                        // LoadXml parses its argument as XML text, not as a path.
-                        doc.LoadXml(datei); 
+                        // Neues Dokument mit einem leeren Wurzelelement
+                        doc.LoadXml("<root/>");
                     }
                     catch
                     {
@@ -135,7 +135,7 @@ namespace INIFormat
                 XmlDocument dok = new XmlDocument();
                 try
                 {
-                    dok.LoadXml(datei);
+                    dok.Load(datei);
                 }
                 catch
                 {
@@ -143,6 +143,17 @@ namespace INIFormat
                 }
 
                 XmlNode rootNode = dok.DocumentElement;
+
+                // Den Pfad absatz/element unter der Wurzel suchen, fehlende Elemente anlegen
+                XmlNode node = rootNode;
+                foreach (string name in (absatz + "/" + element).Split('/'))
+                {
+                    XmlNode n = node.SelectSingleNode(name);
+                    if (n == null) { n = node.AppendChild(dok.CreateElement(name)); }
+                    node = n;
+                }
+                node.InnerText = wert;
+                dok.Save(datei);
             }
             catch (Exception ex)
             {
