@@ -134,7 +134,7 @@ if (inis[i].TrimStart()[0] == '[') {return "";}
                     if (inis[i].Trim().Length > 0)
                     {
                         // im Absatz nach dem element suchen
-                        if (inis[i].IndexOf(element + "=", StringComparison.CurrentCulture) >= 0)
+                        if (inis[i].IndexOf(element + "=", StringComparison.CurrentCulture) == 0)
                         { // if vorhanden, neues eintragen
                             inis[i] = element + "=" + wert;
                             break;
