@@ -1,0 +1,35 @@
+using INIFormat;
+using System.IO;
+using Xunit;
+
+namespace IBAN.Tests
+{
+    public class ProfileStringTests
+    {
+        [Fact]
+        public void schreibenLegtDateiUndAbsatzAn()
+        {
+            string datei = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "neu.ini");
+            Assert.Equal("", ProfileString.readProfileString(datei, "QR", "Anzahl"));
+
+            ProfileString.writeProfileString(datei, "QR", "Anzahl", "1");
+            Assert.Equal(new[] { "[QR]", "Anzahl=1" }, File.ReadAllLines(datei));
+        }
+
+        [Fact]
+        public void schreibenInVorhandeneDatei()
+        {
+            string datei = Path.GetTempFileName();
+            File.WriteAllLines(datei, new[] { "[A]", "vx=3", "x=1", "", "[B]", "y=2" });
+
+            ProfileString.writeProfileString(datei, "A", "x", "5");
+            ProfileString.writeProfileString(datei, "[a]", "z", "7");
+            ProfileString.writeProfileString(datei, "C", "w", "8");
+
+            Assert.Equal(new[] { "[A]", "z=7", "vx=3", "x=5", "", "[B]", "y=2", "", "[C]", "w=8" }, File.ReadAllLines(datei));
+            // Lesen endet am nächsten Absatz
+            Assert.Equal("", ProfileString.readProfileString(datei, "A", "y"));
+            Assert.Equal("2", ProfileString.readProfileString(datei, "b", "Y"));
+        }
+    }
+}
