@@ -110,13 +110,12 @@ if (inis[i].TrimStart()[0] == '[') {return "";}
                     File.Create(datei).Close();
                 }
 
-                // The file is read using the library's default detection, and written back using
-                // this encoding.
+                // The file is read and written back using this encoding.
                 Encoding ec = enc == null ? Encoding.UTF8 : enc;
 
 
                 // Dateiinhalt auslesen
-                string[] inis = File.ReadAllLines(datei);
+                string[] inis = File.ReadAllLines(datei, ec);
 
                 // Den Absatz suchen
                 bool absatz_gefunden = false;
@@ -134,13 +133,13 @@ if (inis[i].TrimStart()[0] == '[') {return "";}
                     if (inis[i].Trim().Length > 0)
                     {
                         // im Absatz nach dem element suchen
-                        if (inis[i].IndexOf(element + "=", StringComparison.CurrentCulture) == 0)
+                        if (inis[i].IndexOf(element + "=", StringComparison.CurrentCultureIgnoreCase) == 0)
                         { // if vorhanden, neues eintragen
                             inis[i] = element + "=" + wert;
                             break;
                         }
                         else // Absatzende, neues Element
-                            if (inis[i].StartsWith("[") || (absatz_gefunden && i == inis.Length - 1))
+                            if (inis[i].TrimStart().StartsWith("[") || (absatz_gefunden && i == inis.Length - 1))
                         {
                             Array.Resize(ref inis, inis.Length + 1);
 
