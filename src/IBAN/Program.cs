@@ -11,7 +11,7 @@ namespace IBAN
             bool Fehleranzeige = true;
             string eingabe = "";
             string iban = "";
-            string i = "";
+            string inidatei = "";
 
 
             try
@@ -34,7 +34,7 @@ namespace IBAN
                                 break;
 
                             case "-p":
-                                i = args[argi].Substring(2);
+                                inidatei = args[argi].Substring(2);
                                 break;
                         }
                     }
@@ -42,10 +42,10 @@ namespace IBAN
 
                 // The result key is reset to 0 first, so an invalid or failing check leaves 0 in
                 // the file. The file is only written when it already exists.
-                if (!string.IsNullOrEmpty(i) && System.IO.File.Exists(i))
+                if (!string.IsNullOrEmpty(inidatei) && System.IO.File.Exists(inidatei))
                 {
                     // Initialisierung, dass nun leider kein Format erkannt worden ist
-                    ProfileString.writeProfileString(i, "QR", "Anzahl", "0");
+                    ProfileString.writeProfileString(inidatei, "QR", "Anzahl", "0");
                 }
 
                 iban = eingabe.ToUpper();
@@ -137,10 +137,10 @@ namespace IBAN
                 }
                 else
                 { // korrekte IBAN
-                    if (!string.IsNullOrEmpty(i) && System.IO.File.Exists(i))
+                    if (!string.IsNullOrEmpty(inidatei) && System.IO.File.Exists(inidatei))
                     {
                         // korrektes Format
-                        ProfileString.writeProfileString(i, "QR", "Anzahl", "1");
+                        ProfileString.writeProfileString(inidatei, "QR", "Anzahl", "1");
                     }
 
                     if (Fehleranzeige)
