@@ -59,9 +59,9 @@ namespace IBAN
                 {
                     // Letters A-Z (65..90) and digits (48..57) pass. Lowercase input was already
                     // uppercased.
-                    if ((short)s[si] < 65 || (short)s[si] > 90)
+                    if (s[si] < 65 || s[si] > 90)
                     {
-                        if ((short)s[si] < 48 || (short)s[si] > 57)
+                        if (s[si] < 48 || s[si] > 57)
                         {
 
                             if (Fehleranzeige)
@@ -90,7 +90,7 @@ namespace IBAN
                 // Moves the bank code and account part to the front and appends the two country
                 // letters as numbers (A=10 … Z=35) followed by the two check digits. Example:
                 // "DE89..." becomes "...1314" + "89", since D=13 and E=14.
-                iban = iban.Substring(4, iban.Length - 4) + ((short)s[0] - 65 + 10).ToString() + ((short)s[1] - 65 + 10).ToString() + iban.Substring(2, 2);
+                iban = iban.Substring(4, iban.Length - 4) + (s[0] - 65 + 10).ToString() + (s[1] - 65 + 10).ToString() + iban.Substring(2, 2);
 
 
 
@@ -100,14 +100,14 @@ namespace IBAN
                 {
                     s = iban.Substring(si, 1);
 
-                    short ib = (short)((short)s[0] - 65 + 10);
+                    short ib = (short)(s[0] - 65 + 10);
 
                     // Das was ein A oder gleich(A-Z) hat, durch den wert 10 als ASCII rechnung ausdrücken.
                     if (ib >= 10 && ib <= 35)
                     {
                         // Replace changes every copy of this letter at once, so later positions
                         // that held it are already digits and do not match the 10..35 range again.
-                        iban = iban.Replace(s, ((short)s[0] - 65 + 10).ToString());
+                        iban = iban.Replace(s, ib.ToString());
                     }
                 }
 
