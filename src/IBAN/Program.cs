@@ -54,18 +54,17 @@ namespace IBAN
                 iban= iban.Replace(" ", "");  
 
                 // Die IBAN nur aus 0-9 bzw. A-Z bezogen auf gültige Zeichen prüfen
-                string s = iban;
-                for (int si = 0; si < s.Length; si++)
+                for (int si = 0; si < iban.Length; si++)
                 {
                     // Letters A-Z (65..90) and digits (48..57) pass. Lowercase input was already
                     // uppercased.
-                    if (s[si] < 65 || s[si] > 90)
+                    if (iban[si] < 65 || iban[si] > 90)
                     {
-                        if (s[si] < 48 || s[si] > 57)
+                        if (iban[si] < 48 || iban[si] > 57)
                         {
 
                             if (Fehleranzeige)
-                                MessageBox.Show("IBAN-ungültiges Zeichen: " + s[si], eingabe, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                                MessageBox.Show("IBAN-ungültiges Zeichen: " + iban[si], eingabe, MessageBoxButtons.OK, MessageBoxIcon.Error);
                             return;
                         }
 
@@ -85,7 +84,7 @@ namespace IBAN
                 // IBAN Prüfung dadurch durchführen, dass die ersten 4 Zeichen unten am Ende wieder hinzugefügt werden.
                 // Im Ergebnis mussen wir nun denn REst von 97 ausrechnen, wenn dies 1 ist, dann ist die IBAN gültig.
 
-                s = iban.Substring(0, 2);
+                string s = iban.Substring(0, 2);
 
                 // Moves the bank code and account part to the front and appends the two country
                 // letters as numbers (A=10 … Z=35) followed by the two check digits. Example:
